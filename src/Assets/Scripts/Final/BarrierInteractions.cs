@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BarrierInteractions : Interactable
+{
+
+    public override void Interact(string item)
+    {
+
+    }
+
+}
