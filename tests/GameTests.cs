@@ -83,10 +83,11 @@ public class GameTests
     }
 
     [Fact]
-    public void PauseStopsTime()
+    public void PauseStopsTimeAndResumes()
     {
-        var f = Play("Play", "Pause");
+        var f = Play("Play", "Pause", "Pause");
         Assert.Contains("log: esc\ntime 0; cursor None, mouse look free; shown: Pause menu", f[1]);
+        Assert.Contains("log: esc\ntime 1; cursor Confined, mouse look locked; shown: HUD, Player\n", f[2]);
     }
 
     [Fact]

@@ -21,16 +21,13 @@ public class Pause : MonoBehaviour
             Debug.Log("esc");
             //Enable/disable pause menu.
             paused = !paused;
-            if(paused)
-            {
-                pauseMenu.SetActive(paused);
-                //Unlocks/locks the cursor in the game when menu is exited/entered.
-                playerControls.mouseLook.lockCursor = !paused;
-                //Frees the cursor while paused, confines it otherwise.
-                Cursor.lockState = paused ? CursorLockMode.None : CursorLockMode.Confined;
-                //Depending on if game is paused or not, pauses or resumes all time related functions in the game.
-                Time.timeScale = paused ? 0 : 1;
-            }
+            pauseMenu.SetActive(paused);
+            //Unlocks/locks the cursor in the game when menu is exited/entered.
+            playerControls.mouseLook.lockCursor = !paused;
+            //Frees the cursor while paused, confines it otherwise.
+            Cursor.lockState = paused ? CursorLockMode.None : CursorLockMode.Confined;
+            //Depending on if game is paused or not, pauses or resumes all time related functions in the game.
+            Time.timeScale = paused ? 0 : 1;
             
         }
     }
