@@ -61,15 +61,15 @@ public class WorldInteractions : MonoBehaviour
 
             if (onCrosshair.CompareTag("Interactable"))
             {
-                Interactable s = onCrosshair.GetComponentInParent<Interactable>();
-                if (s != null)
+                Interactable interactable = onCrosshair.GetComponentInParent<Interactable>();
+                if (interactable != null)
                 {
                     GameObject heldObj = null;
                     if (inventory.Count > 0)
                     {
                         foreach (GameObject obj in inventory)
                         {
-                            if (s.canInteract(obj.name))
+                            if (interactable.canInteract(obj.name))
                             {
                                 heldObj = obj;
                                 break;
@@ -78,22 +78,22 @@ public class WorldInteractions : MonoBehaviour
                     }
 
                     //if object being held is able to interact
-                    if (heldObj != null && s.canInteract(heldObj.name))
+                    if (heldObj != null && interactable.canInteract(heldObj.name))
                     {
-                        prompt = "[E]\nUse\n" + heldObj.name + " > " + s.getName();
+                        prompt = "[E]\nUse\n" + heldObj.name + " > " + interactable.getName();
 
                         if (Input.GetButtonDown("Interact"))
                         {
                             //use object
-                            s.Interact(heldObj.name);
+                            interactable.Interact(heldObj.name);
                         }
                     }
 
-                    chat = "\n" + s.getMessage();
-                    if (s.voiceover != null && s.hasVoice)
+                    chat = "\n" + interactable.getMessage();
+                    if (interactable.voiceover != null && interactable.hasVoice)
                     {
-                        s.voiceover.Play();
-                        s.hasVoice = false;
+                        interactable.voiceover.Play();
+                        interactable.hasVoice = false;
                     }
                 }
                 else
