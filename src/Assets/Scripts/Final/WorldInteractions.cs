@@ -64,28 +64,28 @@ public class WorldInteractions : MonoBehaviour
                 Interactable interactable = onCrosshair.GetComponentInParent<Interactable>();
                 if (interactable != null)
                 {
-                    GameObject heldObj = null;
+                    GameObject usableObject = null;
                     if (inventory.Count > 0)
                     {
                         foreach (GameObject obj in inventory)
                         {
                             if (interactable.canInteract(obj.name))
                             {
-                                heldObj = obj;
+                                usableObject = obj;
                                 break;
                             }
                         }
                     }
 
                     //if object being held is able to interact
-                    if (heldObj != null && interactable.canInteract(heldObj.name))
+                    if (usableObject != null && interactable.canInteract(usableObject.name))
                     {
-                        prompt = "[E]\nUse\n" + heldObj.name + " > " + interactable.getName();
+                        prompt = "[E]\nUse\n" + usableObject.name + " > " + interactable.getName();
 
                         if (Input.GetButtonDown("Interact"))
                         {
                             //use object
-                            interactable.Interact(heldObj.name);
+                            interactable.Interact(usableObject.name);
                         }
                     }
 
